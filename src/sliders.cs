@@ -11,6 +11,7 @@ public class sliders : MonoBehaviour {
 	public GameObject databank;
 	public GameObject pings;
 	public GameObject photos;
+	public GameObject connect;
 
 	public Canvas mainhud;
 	public static bool addpagesnormallyisopen=false;
@@ -54,6 +55,9 @@ public class sliders : MonoBehaviour {
 						}
 						else if (PlayerPrefs.GetString(whatpage)=="phototab1"){
 							listofpages.Add(Instantiate(photos));
+						}
+						else if (PlayerPrefs.GetString(whatpage)=="connector"){
+							listofpages.Add(Instantiate(connect));
 						}
 			}
 			

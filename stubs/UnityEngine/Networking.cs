@@ -1,0 +1,84 @@
+// A plain stand-in for the Unity engine's network discovery, not Unity itself: UDP broadcast on loopback's
+// broadcast address (UNITY_BROADCAST_ADDRESS), so that every PDA on this machine hears and nothing leaves it.
+using System;
+using System.Collections.Concurrent;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+
+namespace UnityEngine.Networking {
+	public class NetworkDiscovery : MonoBehaviour {
+		public int broadcastPort = 47777;
+		public string broadcastData = "HELLO";
+		[NonSerialized] UdpClient socket;
+		[NonSerialized] Timer timer;
+		[NonSerialized] readonly ConcurrentQueue<(string from, string data)> received = new ConcurrentQueue<(string, string)>();
+
+		public void Initialize() {
+		}
+
+		/// <summary>Listens; each packet goes to OnReceivedBroadcast on the frame loop.</summary>
+		public void StartAsClient() {
+			StopBroadcast();
+			socket = new UdpClient();
+			socket.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+			socket.Client.Bind(new IPEndPoint(IPAddress.Any, broadcastPort));
+			listen(socket);
+		}
+
+		async void listen(UdpClient listener) {
+			try {
+				while (true) {
+					UdpReceiveResult packet = await listener.ReceiveAsync();
+					received.Enqueue((packet.RemoteEndPoint.Address.ToString(), Encoding.UTF8.GetString(packet.Buffer)));
+				}
+			}
+			catch (ObjectDisposedException) {
+			}
+			catch (SocketException) {
+			}
+		}
+
+		/// <summary>Sends broadcastData at once, then about once a second until StopBroadcast.</summary>
+		public void StartAsServer() {
+			StopBroadcast();
+			UdpClient sender = socket = new UdpClient { EnableBroadcast = true };
+			byte[] data = Encoding.UTF8.GetBytes(broadcastData);
+			var to = new IPEndPoint(IPAddress.Parse(Environment.GetEnvironmentVariable("UNITY_BROADCAST_ADDRESS") ?? "127.255.255.255"), broadcastPort);
+			timer = new Timer(_ => {
+				try {
+					sender.Send(data, data.Length, to);
+				}
+				catch (ObjectDisposedException) {
+				}
+			}, null, 0, 1000);
+		}
+
+		public void StopBroadcast() {
+			timer?.Dispose();
+			socket?.Dispose();
+			timer = null;
+			socket = null;
+		}
+
+		void Update() {
+			while (received.TryDequeue(out var packet)) {
+				OnReceivedBroadcast(packet.from, packet.data);
+			}
+		}
+
+		public virtual void OnReceivedBroadcast(string fromAddress, string data) {
+		}
+
+		internal override void ondestroy() => StopBroadcast();
+	}
+
+	public static class NetworkTransport {
+		public static void Init() {
+		}
+
+		public static void Shutdown() {
+		}
+	}
+}

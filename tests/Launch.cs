@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts as a fresh launch: a data folder of its own, no objects, the scripts' statics as at start.</summary>
+public abstract class Launch : IDisposable {
+	protected Pda pda;
+
+	protected Launch() {
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Directory.CreateTempSubdirectory("pda").FullName);
+		fresh();
+	}
+
+	public void Dispose() => PlayerLoop.Reset();
+
+	static void fresh() {
+		PlayerLoop.Reset();
+		foreach (Type t in typeof(Info).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)) {
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly)) {
+				f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+			}
+			t.TypeInitializer?.Invoke(null, null);
+		}
+	}
+
+	/// <summary>Quits as the host does, then launches again with the same data folder.</summary>
+	protected void relaunch() {
+		PlayerPrefs.Save();
+		fresh();
+		pda = new Pda();
+	}
+
+	/// <summary>Runs the commands a frame apart, as the host does, and returns what they print.</summary>
+	protected string play(params string[] lines) {
+		pda ??= new Pda();
+		var said = new StringBuilder();
+		foreach (string line in lines) {
+			PlayerLoop.Frame(1 / 30f);
+			said.AppendLine(pda.run(line));
+			while (Time.time < pda.waituntil) {
+				PlayerLoop.Frame(1 / 30f);
+			}
+		}
+		return said.ToString();
+	}
+
+	/// <summary>Enters the HUD on a first launch.</summary>
+	protected string enter() => play("toggle hasagreed", "tap goahead", "tap goahead2", "wait 0.2");
+
+	protected static T find<T>(string name) => PlayerLoop.objects.First(g => g.name == name && g.live).GetComponent<T>();
+}
