@@ -43,8 +43,8 @@ public class additall : MonoBehaviour {
 		sliders.addpagesnormallyisopen = false;
 		thiscanvas.enabled = false;
 		// Must follow the increment: index 2 with 4 windows becoming 5 gives 2/5 = 0.4, so the
-		// same page stays selected.
-		scrolltop.value = precurrent / Info.windowsopen;
+		// same page stays selected. A first page after none (windowsopen 0) takes value 0.
+		scrolltop.value = precurrent / Mathf.Max (Info.windowsopen, 1);
 		sliders hud = GameObject.FindWithTag ("mainhud").GetComponent<sliders> ();
 		// Needs an object tagged "mainhud" holding a sliders component, or GetComponent runs on
 		// null.
@@ -56,7 +56,7 @@ public class additall : MonoBehaviour {
 		hud.listofpages.Add (Instantiate (pingscanvas));
 		thiscanvas.enabled = false;
 		sliders.addpagesnormallyisopen = false;
-		scrolltop.value = precurrent / Info.windowsopen;
+		scrolltop.value = precurrent / Mathf.Max (Info.windowsopen, 1);
 	}
 	public void adddatabank(){
 		Info.windowsopen ++;
@@ -64,7 +64,7 @@ public class additall : MonoBehaviour {
 		hud.listofpages.Add (Instantiate (databank));
 		sliders.addpagesnormallyisopen = false;
 		thiscanvas.enabled = false;
-		scrolltop.value = precurrent / Info.windowsopen;
+		scrolltop.value = precurrent / Mathf.Max (Info.windowsopen, 1);
 	}
 	public void addphotos(){
 		Info.windowsopen ++;
@@ -72,7 +72,7 @@ public class additall : MonoBehaviour {
 		hud.listofpages.Add (Instantiate (photos));
 		sliders.addpagesnormallyisopen = false;
 		thiscanvas.enabled = false;
-		scrolltop.value = precurrent / Info.windowsopen;
+		scrolltop.value = precurrent / Mathf.Max (Info.windowsopen, 1);
 	}
 	public void addconnect(){
 		Info.windowsopen ++;
@@ -80,6 +80,6 @@ public class additall : MonoBehaviour {
 		hud.listofpages.Add (Instantiate (connect1));
 		sliders.addpagesnormallyisopen = false;
 		thiscanvas.enabled = false;
-		scrolltop.value = precurrent / Info.windowsopen;
+		scrolltop.value = precurrent / Mathf.Max (Info.windowsopen, 1);
 	}
 }

@@ -38,7 +38,7 @@ public class bootupscript : MonoBehaviour {
 		if (!Info.hasloadedup) {
 			mainhud.enabled = false;
 			timeelapsed += Time.deltaTime;
-			// First boot: progress and credits appear after one second and progress never stops.
+			// First boot: progress and credits appear after one second and progress stops at 100%.
 			if (Info.hasloadedupbefore == 0) {
 				if (timeelapsed > 1f) {
 					if (timeelapsed < 1.9) {
@@ -46,13 +46,13 @@ public class bootupscript : MonoBehaviour {
 						// Lerp factor grows with time, e.g. 0.02 at 1.4 s, easing the button
 						// toward (480, 800).
 						bootbutton.transform.position = Vector3.Lerp (bootbutton.transform.position, azzap, (timeelapsed / 70));
-					} else if (timeelapsed > 1.95) {
+					} else if (timeelapsed > 1.95 && timeelapsed2 * 25 < 100) {
 						PDAimage.GetComponent<CanvasGroup> ().alpha = 1;
 						PDAimage.GetComponent<CanvasGroup> ().blocksRaycasts = true;
 						// Percent is seconds times 25, so 100% at 4 s while the ring fills over
 						// 3.9 s.
-						percentage.text = (Mathf.Round (timeelapsed2 * 25)).ToString () + "%";
 						timeelapsed2 += Time.deltaTime;
+						percentage.text = (Mathf.Round (Mathf.Min (timeelapsed2 * 25, 100))).ToString () + "%";
 						circularbooter.fillAmount = timeelapsed2 / 3.9f;
 					}
 					if (timeelapsed2 * 25 >= 100) {
@@ -147,9 +147,9 @@ public class bootupscript : MonoBehaviour {
 		}
 	}
 	public void back(){
-		// Drops the final two rendered characters, not one.
-		if (codetext.cachedTextGenerator.characterCount >= 2) {
-			codetext.text = codetext.text.Substring (0, codetext.cachedTextGenerator.characterCount-2);
+		// Drops the final rendered character.
+		if (codetext.cachedTextGenerator.characterCount >= 1) {
+			codetext.text = codetext.text.Substring (0, codetext.cachedTextGenerator.characterCount-1);
 		}
 	}
 	public void goahead2(){

@@ -86,7 +86,10 @@ public class sliders : MonoBehaviour {
 				listofpages[yep].GetComponent<Canvas>().enabled=false;
 			}
 			
-			listofpages[Info.currentwindow].GetComponent<Canvas>().enabled=true;
+			// With no page left (windowsopen -1) there is none to show, only the add-pages panel.
+			if (listofpages.Count>0){
+				listofpages[Info.currentwindow].GetComponent<Canvas>().enabled=true;
+			}
 			mainhud.enabled=false;
 			mainhud.enabled=true;;
 			if (sliders.addpagesnormallyisopen==true){

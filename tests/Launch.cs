@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -19,13 +21,15 @@ public abstract class Launch : IDisposable {
 
 	public void Dispose() => PlayerLoop.Reset();
 
+	/// <summary>The scripts' static fields as at start; the lists among them start empty.</summary>
+	static readonly Dictionary<FieldInfo, object> initial = typeof(Info).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)).Where(f => !f.IsLiteral && !f.IsInitOnly)
+		.ToDictionary(f => f, f => f.GetValue(null));
+
 	static void fresh() {
 		PlayerLoop.Reset();
-		foreach (Type t in typeof(Info).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)) {
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly)) {
-				f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			}
-			t.TypeInitializer?.Invoke(null, null);
+		foreach (var (f, value) in initial) {
+			f.SetValue(null, value is IList ? Activator.CreateInstance(value.GetType()) : value);
 		}
 	}
 
@@ -51,7 +55,7 @@ public abstract class Launch : IDisposable {
 	}
 
 	/// <summary>Enters the HUD on a first launch.</summary>
-	protected string enter() => play("toggle hasagreed", "tap goahead", "tap goahead2", "wait 0.2");
+	protected string enter() => play("toggle hasagreed", "tap goahead", "tap key1", "tap key2", "tap goahead2", "wait 0.2");
 
 	protected static T find<T>(string name) => PlayerLoop.objects.First(g => g.name == name && g.live).GetComponent<T>();
 }

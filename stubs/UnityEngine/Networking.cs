@@ -24,20 +24,20 @@ namespace UnityEngine.Networking {
 			socket = new UdpClient();
 			socket.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
 			socket.Client.Bind(new IPEndPoint(IPAddress.Any, broadcastPort));
-			listen(socket);
-		}
-
-		async void listen(UdpClient listener) {
-			try {
-				while (true) {
-					UdpReceiveResult packet = await listener.ReceiveAsync();
-					received.Enqueue((packet.RemoteEndPoint.Address.ToString(), Encoding.UTF8.GetString(packet.Buffer)));
+			UdpClient listener = socket;
+			new Thread(() => {
+				try {
+					while (true) {
+						IPEndPoint from = null;
+						byte[] packet = listener.Receive(ref from);
+						received.Enqueue((from.Address.ToString(), Encoding.UTF8.GetString(packet)));
+					}
 				}
-			}
-			catch (ObjectDisposedException) {
-			}
-			catch (SocketException) {
-			}
+				catch (ObjectDisposedException) {
+				}
+				catch (SocketException) {
+				}
+			}) { IsBackground = true }.Start();
 		}
 
 		/// <summary>Sends broadcastData at once, then about once a second until StopBroadcast.</summary>
