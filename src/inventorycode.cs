@@ -65,6 +65,8 @@ public class inventorycode : MonoBehaviour {
 		   		slot30.text=PlayerPrefs.GetString("slot30text"+ thisinventorynumber);
 		   		slot31.text=PlayerPrefs.GetString("slot31text"+ thisinventorynumber);
 		   		slot32.text=PlayerPrefs.GetString("slot32text"+ thisinventorynumber);
+				// The editor holds the selected slot's text, which the next Update copies back.
+				addstuff.text=slot1.text;
 			}
 			addstuff=addstuff.GetComponent<InputField>();
 			backpack.GetComponent<Toggle>().isOn =true;
@@ -362,6 +364,7 @@ public class inventorycode : MonoBehaviour {
 	/// </summary>
 	public void addtoggle(){
 			Instantiate(generictoggle, contentimage.transform);
+			togglesininventory3++;
 			togglesininventory++;
 			togglesininventory2=togglesininventory2+27;
 			PlayerPrefs.SetInt( "inventorytogglenumber"+thisinventorynumber,togglesininventory);
