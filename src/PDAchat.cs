@@ -22,6 +22,10 @@ public class PDAchat : MonoBehaviour {
 	public static string sendoverstring;
 	public float timeelapsed;
 	void Start (){
+		// One databank button for each title; each Connectbutton takes the counter's value as it is made.
+		for (numberofdatabuttons=0;numberofdatabuttons<Info.personaltitles.Count;numberofdatabuttons++){
+			Instantiate(databankbuttons, content.transform);
+		}
 	}
 	void Update (){
 		// When neither hosting nor joined, this text replaces the chat every frame.
