@@ -67,7 +67,9 @@ public class PDAconnect : NetworkDiscovery {
 			NetworkTransport.Shutdown();
 			NetworkTransport.Init();
 			string temp=thisfrequency+" "+ servername.Length  +" " +servername + "   ";
-			broadcastData = ((temp.Length)+temp+PDAchat.chatstring);
+			// Discovery refuses data of 1024 characters or more, so a long chat sends only its newest part.
+			string newestchat=PDAchat.chatstring.Substring(Mathf.Max(0,PDAchat.chatstring.Length-(1021-temp.Length)));
+			broadcastData = ((temp.Length)+temp+newestchat);
 			Initialize();
 			StartAsServer();
 			PDAchat.issendingmessage=true;
@@ -77,10 +79,10 @@ public class PDAconnect : NetworkDiscovery {
 			StopBroadcast();
 			NetworkTransport.Shutdown();
 			NetworkTransport.Init();
-			Initialize();
 			// A client sends the room number followed by its message. The host reads the first
 			// four characters as the number, and Random.Range(1000,9999) always gives four digits.
 			broadcastData = PDAchat.serverfrequency+PDAchat.sendoverstring;
+			Initialize();
 			StartAsServer();
 			PDAchat.issendingmessage=true;
 		}
@@ -94,10 +96,10 @@ public class PDAconnect : NetworkDiscovery {
 				return;
 			}
 			int tempint=0;
-			// If the first two characters are not a number, tempint stays 0, and the packet is
-			// then listed under an empty key.
+			// Only a host's packet is listed: a header of at least 10 characters, with the room
+			// number at 2 to 5 and a space after it. A client's packet starts with its room number.
 			int.TryParse(data.Substring(0,2),out tempint);
-			if (tempint<0 || tempint>data.Length){
+			if (tempint<10 || tempint>data.Length || !int.TryParse(data.Substring(2,4),out _) || data[6]!=' '){
 				return;
 			}
 			if (Info.hasloadedup){

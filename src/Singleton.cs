@@ -21,9 +21,9 @@ public class Singleton<T> : MonoBehaviour
     }
 
     public virtual void Awake() {
-        // When _instance is already set, this whole GameObject is destroyed, not just the
-        // component.
-        if (_instance == null) {
+        // When _instance is already set to another object, this whole GameObject is destroyed,
+        // not just the component.
+        if (_instance == null || _instance == this) {
             _instance = this as T;
             DontDestroyOnLoad(gameObject);
         }

@@ -39,8 +39,9 @@ public class photoscript : MonoBehaviour {
 		photosdisplay.GetComponent<RectTransform>().sizeDelta = new Vector2 (370, Info.photodisplayerlength);
 		Info.hasphoto=true;
 		if(thiscanvas.enabled){
-			// The live preview allocates a new texture each frame, but only while the camera
-			// canvas is shown.
+			// The live preview makes a new texture each frame, but only while the camera canvas is
+			// shown, and destroys the last frame's.
+			Destroy (texture);
 			texture = new Texture2D (Info.webcamTexture.width, Info.webcamTexture.height);
 			texture.SetPixels (Info.webcamTexture.GetPixels ());
 			texture.Apply ();

@@ -8,6 +8,14 @@ public class ReusableTests : Launch {
 	class Other : Singleton<Other> {
 	}
 
+	class Late : Singleton<Late> {
+	}
+
+	/// <summary>Reads Late.Instance in its Awake, which may run before Late's own.</summary>
+	class Reader : MonoBehaviour {
+		void Awake() => _ = Late.Instance;
+	}
+
 	[Fact]
 	public void SimpleControllerMovesAlongItsFacingAndStaysWhenTheAxesAreZero() {
 		var player = new GameObject("player");
@@ -32,5 +40,11 @@ public class ReusableTests : Launch {
 		Assert.False(second.live);
 		Assert.Same(first, Thing.Instance);
 		Assert.Equal("Other", Other.Instance.gameObject.name);
+		var prefab = new GameObject("prefab") { isPrefab = true };
+		prefab.AddComponent<Reader>();
+		prefab.AddComponent<Late>();
+		GameObject copy = Object.Instantiate(prefab);
+		Assert.True(copy.live);
+		Assert.Same(copy.GetComponent<Late>(), Late.Instance);
 	}
 }

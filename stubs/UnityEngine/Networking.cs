@@ -14,8 +14,15 @@ namespace UnityEngine.Networking {
 		[NonSerialized] UdpClient socket;
 		[NonSerialized] Timer timer;
 		[NonSerialized] readonly ConcurrentQueue<(string from, string data)> received = new ConcurrentQueue<(string, string)>();
+		[NonSerialized] byte[] payload;
 
+		/// <summary>Takes broadcastData for the next StartAsServer; data of 1024 characters or more is refused and the last taken stays.</summary>
 		public void Initialize() {
+			if (broadcastData.Length >= 1024) {
+				Console.Error.WriteLine("NetworkDiscovery: broadcastData is too large to initialize");
+				return;
+			}
+			payload = Encoding.UTF8.GetBytes(broadcastData);
 		}
 
 		/// <summary>Listens; each packet goes to OnReceivedBroadcast on the frame loop.</summary>
@@ -33,24 +40,23 @@ namespace UnityEngine.Networking {
 						received.Enqueue((from.Address.ToString(), Encoding.UTF8.GetString(packet)));
 					}
 				}
-				catch (ObjectDisposedException) {
-				}
-				catch (SocketException) {
+				// The socket was closed by StopBroadcast, which ends the loop however it shows here.
+				catch (Exception e) when (e is ObjectDisposedException || e is SocketException || e is NullReferenceException) {
 				}
 			}) { IsBackground = true }.Start();
 		}
 
-		/// <summary>Sends broadcastData at once, then about once a second until StopBroadcast.</summary>
+		/// <summary>Sends the data that Initialize took at once, then about once a second until StopBroadcast.</summary>
 		public void StartAsServer() {
 			StopBroadcast();
 			UdpClient sender = socket = new UdpClient { EnableBroadcast = true };
-			byte[] data = Encoding.UTF8.GetBytes(broadcastData);
+			byte[] data = payload;
 			var to = new IPEndPoint(IPAddress.Parse(Environment.GetEnvironmentVariable("UNITY_BROADCAST_ADDRESS") ?? "127.255.255.255"), broadcastPort);
 			timer = new Timer(_ => {
 				try {
 					sender.Send(data, data.Length, to);
 				}
-				catch (ObjectDisposedException) {
+				catch (Exception e) when (e is ObjectDisposedException || e is NullReferenceException) {
 				}
 			}, null, 0, 1000);
 		}

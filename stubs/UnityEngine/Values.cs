@@ -91,6 +91,7 @@ namespace UnityEngine {
 		public static int RoundToInt(float f) => (int)MathF.Round(f);
 		public static float Min(float a, float b) => MathF.Min(a, b);
 		public static float Max(float a, float b) => MathF.Max(a, b);
+		public static int Max(int a, int b) => Math.Max(a, b);
 	}
 
 	public static class Random {
