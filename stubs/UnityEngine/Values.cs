@@ -126,20 +126,12 @@ namespace UnityEngine {
 			public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
 		}
 
+		/// <summary>Read once a launch: PlayerLoop.Reset drops it, so a new launch reads the file again.</summary>
 		internal static Store store;
-		static string storedin;
 
 		static string file => Path.Combine(Application.persistentDataPath, "playerprefs.json");
 
-		static Store prefs {
-			get {
-				if (store == null || storedin != file) {
-					storedin = file;
-					store = File.Exists(file) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(file)) : new Store();
-				}
-				return store;
-			}
-		}
+		static Store prefs => store ??= File.Exists(file) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(file)) : new Store();
 
 		public static int GetInt(string key) => prefs.ints.GetValueOrDefault(key);
 		public static float GetFloat(string key) => prefs.floats.GetValueOrDefault(key);
