@@ -68,9 +68,8 @@ public class inventorycode : MonoBehaviour {
 				// The editor holds the selected slot's text, which the next Update copies back.
 				addstuff.text=slot1.text;
 			}
-			addstuff=addstuff.GetComponent<InputField>();
-			backpack.GetComponent<Toggle>().isOn =true;
-			apps.GetComponent<Toggle>().isOn=false;
+			backpack.isOn =true;
+			apps.isOn=false;
 			mainhud=GameObject.FindWithTag("mainhud");
 		}
 	}

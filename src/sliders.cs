@@ -40,7 +40,6 @@ public class sliders : MonoBehaviour {
 			Info.hasresetpages=true;
 		
 			for (int spawnedpages=0;spawnedpages<Info.windowsopen+1;spawnedpages++){
-				#pragma warning disable
 					string whatpage="Page"+spawnedpages;
 						// A saved name matching none of these adds no page, which leaves the list
 						// shorter than windowsopen+1.
@@ -67,9 +66,7 @@ public class sliders : MonoBehaviour {
 	void Update () {
 		//sets pageposition
 		for (int getpagenames=0;getpagenames<Info.windowsopen+1;getpagenames++){
-			#pragma warning disable
 			string thepagename="Page"+getpagenames;
-			#pragma warning restore
 			// Instantiate appends "(Clone)". The first nine characters give back keys like
 			// "inventory" or "phototab1" that Start matches.
 			string substring=listofpages[getpagenames].name.Substring(0,9);
@@ -78,7 +75,6 @@ public class sliders : MonoBehaviour {
 		PlayerPrefs.SetString("code",Info.code);
 		PlayerPrefs.SetFloat("windowsopen",Info.windowsopen);
 		PlayerPrefs.SetInt("hasloadedupbefore",Info.hasloadedupbefore);
-		# pragma warning disable
 		// For example, windowsopen 3 and scrollbar value 0.7 give round(2.1) = page 2.
 		Info.currentwindow=Mathf.RoundToInt(Info.windowsopen * scrolltop.value);
 		if (Info.hasloadedup==true){
@@ -91,13 +87,13 @@ public class sliders : MonoBehaviour {
 				listofpages[Info.currentwindow].GetComponent<Canvas>().enabled=true;
 			}
 			mainhud.enabled=false;
-			mainhud.enabled=true;;
+			mainhud.enabled=true;
 			if (sliders.addpagesnormallyisopen==true){
-				addhud.GetComponent<Canvas>().enabled=false;
-				addhud.GetComponent<Canvas>().enabled=true;
+				addhud.enabled=false;
+				addhud.enabled=true;
 			}
 			else{
-				addhud.GetComponent<Canvas>().enabled=false;
+				addhud.enabled=false;
 			}
 		}else{
 			for (int yep=0;yep<listofpages.Count;yep++){
@@ -105,7 +101,7 @@ public class sliders : MonoBehaviour {
 			}
 		}
 		//CONNECTIVITY
-		scrolltop.GetComponent<Scrollbar>().numberOfSteps=Mathf.RoundToInt(Info.windowsopen)+1;
+		scrolltop.numberOfSteps=Mathf.RoundToInt(Info.windowsopen)+1;
 		if(Application.internetReachability==NetworkReachability.ReachableViaLocalAreaNetwork){
 			wifibar.fillAmount=1.0f;
 		}
