@@ -38,13 +38,13 @@ public class PDAconnect : NetworkDiscovery {
 		}
 		StopBroadcast();
 		// Packet layout: two-digit header length, then the header "freq nameLength name" with
-		// three trailing spaces, then the chat text. For "Server", temp is "1234 6 Server   " (16
+		// three trailing spaces, then the chat text. For "Server", header is "1234 6 Server   " (16
 		// chars), so data starts "161234 6 Server   ".
-		string temp=thisfrequency+" "+ servername.Length  +" " +servername + "   ";
+		string header=thisfrequency+" "+ servername.Length  +" " +servername + "   ";
 		PDAchat.chatstring="Server initalized.  Name: " + servername + ".\nPassword required: "+ requirespassword+".\n";
 		// The two-digit prefix assumes the header is 10 to 99 characters long. The receiver reads
 		// exactly two characters.
-		broadcastData = (temp.Length)+temp+PDAchat.chatstring;
+		broadcastData = header.Length+header+PDAchat.chatstring;
 		// The transport is restarted before broadcasting again, because broadcastData is taken
 		// when broadcasting starts.
 		NetworkTransport.Shutdown();
@@ -66,10 +66,10 @@ public class PDAconnect : NetworkDiscovery {
 			StopBroadcast();
 			NetworkTransport.Shutdown();
 			NetworkTransport.Init();
-			string temp=thisfrequency+" "+ servername.Length  +" " +servername + "   ";
+			string header=thisfrequency+" "+ servername.Length  +" " +servername + "   ";
 			// Discovery refuses data of 1024 characters or more, so a long chat sends only its newest part.
-			string newestchat=PDAchat.chatstring.Substring(Mathf.Max(0,PDAchat.chatstring.Length-(1021-temp.Length)));
-			broadcastData = ((temp.Length)+temp+newestchat);
+			string newestchat=PDAchat.chatstring.Substring(Mathf.Max(0,PDAchat.chatstring.Length-(1021-header.Length)));
+			broadcastData = header.Length+header+newestchat;
 			Initialize();
 			StartAsServer();
 			PDAchat.issendingmessage=true;
@@ -95,11 +95,11 @@ public class PDAconnect : NetworkDiscovery {
 			if (data.Length<2){
 				return;
 			}
-			int tempint=0;
+			int headerlength=0;
 			// Only a host's packet is listed: a header of at least 10 characters, with the room
 			// number at 2 to 5 and a space after it. A client's packet starts with its room number.
-			int.TryParse(data.Substring(0,2),out tempint);
-			if (tempint<10 || tempint>data.Length || !int.TryParse(data.Substring(2,4),out _) || data[6]!=' '){
+			int.TryParse(data.Substring(0,2),out headerlength);
+			if (headerlength<10 || headerlength>data.Length || !int.TryParse(data.Substring(2,4),out _) || data[6]!=' '){
 				return;
 			}
 			if (Info.hasloadedup){
@@ -107,13 +107,13 @@ public class PDAconnect : NetworkDiscovery {
 				for (int i=0;i<PDAchat.serverlist.Count; i++){
 					// Packets from this device's own address count as already known, so it never
 					// lists itself.
-					if (PDAchat.serverlist[i]== data.Substring(0,tempint) || Network.player.ipAddress==fromAddress){
+					if (PDAchat.serverlist[i]== data.Substring(0,headerlength) || Network.player.ipAddress==fromAddress){
 						found=true;
 						break;
 					}
 				}
 				if (!found){
-					PDAchat.serverlist.Add(data.Substring(0,tempint));
+					PDAchat.serverlist.Add(data.Substring(0,headerlength));
 					Instantiate(serverprefab, parent.transform);
 				}
 				else{
@@ -123,9 +123,7 @@ public class PDAconnect : NetworkDiscovery {
 				// The chat is replaced only when the packet's room number, characters 2 to 5,
 				// matches the joined room. Everything after the header becomes the chat text.
 				if(PDAchat.hasconnectedtoserver && data.Length>=6 && int.TryParse(data.Substring(2,4), out receivedfrequency) && PDAchat.serverfrequency == receivedfrequency){
-				int tempint2=0;
-				int.TryParse(data.Substring(0,2),out tempint2);
-				PDAchat.chatstring=data.Substring(tempint2,data.Length-tempint2);
+				PDAchat.chatstring=data.Substring(headerlength,data.Length-headerlength);
 				}
 			}
 		}

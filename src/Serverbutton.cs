@@ -15,14 +15,14 @@ public class Serverbutton : MonoBehaviour {
 		// entry is appended.
 		serverinfostring=PDAchat.serverlist[PDAchat.serverlist.Count-1];
 		serverinfo.text="frequency: "+serverinfostring.Substring(2,4);
-		int substringint;
+		int namelength;
 		// Fixed layout: frequency at 2–5, a two-digit count at 7–8, and the name from 9. A failed
 		// parse leaves 0.
-		int.TryParse(serverinfostring.Substring(7,2),out substringint);
+		int.TryParse(serverinfostring.Substring(7,2),out namelength);
 
-		Debug.Log(substringint);
+		Debug.Log(namelength);
 		// Takes count+1 characters, so a count of 04 takes five.
-		servername.text=serverinfostring.Substring(9,substringint+1);
+		servername.text=serverinfostring.Substring(9,namelength+1);
 		if (!PDAchat.isfirstserver){
 			// The first button stays where it is. Each later one is offset by the running total,
 			// which grows by 75.

@@ -42,10 +42,10 @@ public class bootupscript : MonoBehaviour {
 			if (Info.hasloadedupbefore == 0) {
 				if (timeelapsed > 1f) {
 					if (timeelapsed < 1.9) {
-						Vector3 azzap = new Vector3 (480, 800, 0);
+						Vector3 buttontarget = new Vector3 (480, 800, 0);
 						// Lerp factor grows with time, e.g. 0.02 at 1.4 s, easing the button
 						// toward (480, 800).
-						bootbutton.transform.position = Vector3.Lerp (bootbutton.transform.position, azzap, (timeelapsed / 70));
+						bootbutton.transform.position = Vector3.Lerp (bootbutton.transform.position, buttontarget, (timeelapsed / 70));
 					} else if (timeelapsed > 1.95 && timeelapsed2 * 25 < 100) {
 						PDAimage.GetComponent<CanvasGroup> ().alpha = 1;
 						PDAimage.GetComponent<CanvasGroup> ().blocksRaycasts = true;
@@ -62,8 +62,8 @@ public class bootupscript : MonoBehaviour {
 				}
 			} else {
 				if (timeelapsed < 1.9) {
-					Vector3 azzap = new Vector3 (480, 800, 0);
-					bootbutton.transform.position = Vector3.Lerp (bootbutton.transform.position, azzap, (timeelapsed / 70));
+					Vector3 buttontarget = new Vector3 (480, 800, 0);
+					bootbutton.transform.position = Vector3.Lerp (bootbutton.transform.position, buttontarget, (timeelapsed / 70));
 				} else if (timeelapsed > 1.95 && timeelapsed < 6) {
 					PDAimage.GetComponent<CanvasGroup> ().alpha = 1;
 					PDAimage.GetComponent<CanvasGroup> ().blocksRaycasts = true;

@@ -78,8 +78,8 @@ public class sliders : MonoBehaviour {
 		// For example, windowsopen 3 and scrollbar value 0.7 give round(2.1) = page 2.
 		Info.currentwindow=Mathf.RoundToInt(Info.windowsopen * scrolltop.value);
 		if (Info.hasloadedup==true){
-			for (int yep=0;yep<listofpages.Count;yep++){
-				listofpages[yep].GetComponent<Canvas>().enabled=false;
+			for (int page=0;page<listofpages.Count;page++){
+				listofpages[page].GetComponent<Canvas>().enabled=false;
 			}
 			
 			// With no page left (windowsopen -1) there is none to show, only the add-pages panel.
@@ -96,8 +96,8 @@ public class sliders : MonoBehaviour {
 				addhud.enabled=false;
 			}
 		}else{
-			for (int yep=0;yep<listofpages.Count;yep++){
-				listofpages[yep].GetComponent<Canvas>().enabled=false;
+			for (int page=0;page<listofpages.Count;page++){
+				listofpages[page].GetComponent<Canvas>().enabled=false;
 			}
 		}
 		//CONNECTIVITY
