@@ -36,13 +36,12 @@ public class photoprefab : MonoBehaviour {
 			}
 			photoname.text=currenttime.ToString();
 		if (photoscript.numberofphotos<4){
-			// Subtracting -200 adds 200. The first three photos are spaced 60 apart and later ones
-			// 120 apart.
-			thisprefab.transform.position=new Vector2(797,Info.photoposition -(-200));
+			// The first three photos are spaced 60 apart and later ones 120 apart.
+			thisprefab.transform.position=new Vector2(797,Info.photoposition+200);
 			Info.photoposition+=60;
 		}
 		else{
-			thisprefab.transform.position=new Vector2(797,Info.photoposition -(-200));
+			thisprefab.transform.position=new Vector2(797,Info.photoposition+200);
 			Info.photoposition+=120;
 		}
 	}
