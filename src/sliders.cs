@@ -69,8 +69,8 @@ public class sliders : MonoBehaviour {
 			string thepagename="Page"+getpagenames;
 			// Instantiate appends "(Clone)". The first nine characters give back keys like
 			// "inventory" or "phototab1" that Start matches.
-			string substring=listofpages[getpagenames].name.Substring(0,9);
-			PlayerPrefs.SetString(thepagename,substring);
+			string pagekey=listofpages[getpagenames].name.Substring(0,9);
+			PlayerPrefs.SetString(thepagename,pagekey);
 		}
 		PlayerPrefs.SetString("code",Info.code);
 		PlayerPrefs.SetFloat("windowsopen",Info.windowsopen);
